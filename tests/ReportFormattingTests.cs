@@ -31,6 +31,11 @@ namespace prironor.Tests
 			Assert.Equal("2nd", ReportFunctions.ConvertNumberSuffix(2));
 			Assert.Equal("3rd", ReportFunctions.ConvertNumberSuffix(3));
 			Assert.Equal("4th", ReportFunctions.ConvertNumberSuffix(4));
+			Assert.Equal("11th", ReportFunctions.ConvertNumberSuffix(11));
+			Assert.Equal("21st", ReportFunctions.ConvertNumberSuffix(21));
+			Assert.Equal("112th", ReportFunctions.ConvertNumberSuffix(112));
+			Assert.Equal("122nd", ReportFunctions.ConvertNumberSuffix(122));
+			Assert.Equal("103rd", ReportFunctions.ConvertNumberSuffix(103));
 			Assert.True(ReportFunctions.GetIsNull(null));
 			Assert.False(ReportFunctions.GetIsNull(""));
 		}

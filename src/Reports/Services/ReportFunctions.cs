@@ -216,9 +216,9 @@ namespace prironor.Client.Reports.Services
 			switch (value)
 			{
 				case 0: return $"{value}";
-				case 1: return $"{value}st";
-				case 2: return $"{value}nd";
-				case 3: return $"{value}rd";
+				case int n when n % 10 == 1 && n % 100 != 11: return $"{value}st";
+				case int n when n % 10 == 2 && n % 100 != 12: return $"{value}nd";
+				case int n when n % 10 == 3 && n % 100 != 13: return $"{value}rd";
 				default: return $"{value}th";
 			}
 		}
