@@ -16,7 +16,7 @@ namespace prironor.Client.Reports.Services
 {
 	public static class ReportFunctions
 	{
-		#region Private Attributes (S12)
+		#region Private Attributes
 		private static IDataService _dataSvc;
 		private static ReportCommonDto _commonValues;
 		private static byte[] _currentUdfReportLogo;
