@@ -149,8 +149,7 @@ namespace prironor.Client.Reports.Services
 		[Function(Category = "Custom Functions", Namespace = "Rpt", Description = "Return user report logo binary")]
 		public static byte[] GetUserReportLogo(int udfReportId)
 		{
-			// Converts an int id to the long overload by formatting and parsing it.
-			return GetUserReportLogo(long.Parse(udfReportId.ToString()));
+			return GetUserReportLogo((long)udfReportId);
 		}
 		
 		[Function(Category = "Custom Functions", Namespace = "Rpt", Description = "Return user report logo binary")]
